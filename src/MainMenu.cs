@@ -64,7 +64,7 @@ public class MainMenu : MonoBehaviour {
 	
 	public void RestoreInApp(){
 		Click();
-		
+		GameObject.Find("OpenIAB").GetComponent<InAppBtn>().RestoreCall();
 	}
 	
 	public void Sound(){
