@@ -24,8 +24,8 @@ public static class Program {
 		if(what == "wait") for(int n = (int)MathF.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 50); n > 0; n--) Engine.Frame(0.02f);
 		else if(what == "key") Engine.keys.Add(Enum.Parse<KeyCode>(arg));
 		else if(what == "load") Application.LoadLevel(arg);
-		else if(GameObject.Find(what) == null) Console.WriteLine("no active object " + what);
-		else Engine.SendAll(GameObject.Find(what), arg);
+		else if(GameObject.Find(what) is GameObject o) Engine.SendAll(o, arg);
+		else Console.WriteLine("no active object " + what);
 		Engine.Frame(0);
 	}
 

@@ -49,7 +49,7 @@ public class Hostage : MonoBehaviour {
 			if(i < waypoints.childCount - 1){
 				i++;
 			}
-			else{
+			else if(PlayerPrefs.GetInt("TotallEnemiesFlag") != 1){
 				print("Good Job Mission Complete");
 				anim.SetTrigger("Applase");
 				Invoke("MissionComplete",2.0f);
@@ -57,11 +57,11 @@ public class Hostage : MonoBehaviour {
 			
 			// With this flag at 1, the hostage heads straight for the last waypoint.
 			if(PlayerPrefs.GetInt("TotallEnemiesFlag") == 1){
-				Free();
 				if(col.gameObject.name == waypoints.GetChild(waypoints.childCount-1).gameObject.name ){
 					anim.SetTrigger("Applase");
 					Invoke("MissionComplete",2.0f);
 				}
+				else Free();
 			}
 		}
 	}

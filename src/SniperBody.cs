@@ -26,8 +26,9 @@ public class SniperBody : MonoBehaviour {
 		cam.fieldOfView = 65.0f;
 		can.GetChild(0).gameObject.SetActive(false);
 		can.GetChild(2).gameObject.SetActive(false);
-		this.transform.GetChild(1).gameObject.SetActive(true);
-		this.transform.GetChild(2).gameObject.SetActive(true);
+		for(int i=0; i<this.transform.childCount;i++){
+			this.transform.GetChild(i).gameObject.SetActive(true);
+		}
 	}
 	
 	public void AimingOnOther(){
@@ -35,7 +36,7 @@ public class SniperBody : MonoBehaviour {
 		cam.fieldOfView = 25.0f;
 		can.GetChild(0).gameObject.SetActive(true);
 		can.GetChild(2).gameObject.SetActive(true);
-		// Hides every child, but AimingOf restores only children 1 and 2.
+		// Hides every child, and AimingOf shows them all again.
 		for(int i=0; i<this.transform.childCount;i++){
 			this.transform.GetChild(i).gameObject.SetActive(false);
 		}

@@ -166,7 +166,7 @@ namespace UnityEngine {
 			Time.deltaTime = dt * Time.timeScale;
 			foreach(MonoBehaviour b in Live<MonoBehaviour>()) Send(b, "Update");
 			foreach(Animator a in Live<Animator>()) a.controller(a);
-			foreach(MonoBehaviour b in Live<MonoBehaviour>().Where(b => b.GetComponent<Animator>() != null)) Send(b, "OnAnimatorMove");
+			foreach(MonoBehaviour b in Live<MonoBehaviour>()) Send(b, "OnAnimatorMove");
 			List<Collider> cs = Live<Collider>();
 			foreach(Collider a in cs) foreach(Collider b in cs)
 				if(a == b || (a.transform.position - b.transform.position).magnitude >= 0.5f) touching.Remove((a, b));
