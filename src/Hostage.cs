@@ -94,7 +94,7 @@ public class Hostage : MonoBehaviour {
 	}
 	
 	void LoadGameOver(){
-		can.transform.GetChild(15).gameObject.SetActive(true);
+		can.GetChild(15).gameObject.SetActive(true);
 		// Condition 2 marks a loss for the GameOver scene, and 1 marks a win.
 		PlayerPrefs.SetInt("Condition",2);
 		Application.LoadLevel("GameOver");
@@ -103,7 +103,7 @@ public class Hostage : MonoBehaviour {
 	}
 	
 	void MissionComplete(){
-		can.transform.GetChild(15).gameObject.SetActive(true);
+		can.GetChild(15).gameObject.SetActive(true);
 		PlayerPrefs.SetInt("Condition",1);
 		Application.LoadLevel("GameOver");
 		GameObject.Find("Canvas").transform.GetChild(18).gameObject.SetActive(false);

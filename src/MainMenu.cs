@@ -12,12 +12,12 @@ public class MainMenu : MonoBehaviour {
 		// Sound at 0, or never set, means sound is on and 1 means muted; muting also pauses the
 		// listener.
 		if(PlayerPrefs.GetInt("Sound") == 0){
-			sou.gameObject.SetActive(true);
+			sou.SetActive(true);
 			AudioListener.pause =	false;
 			AudioListener.volume = 1;
 		}
 		else{
-			mut.gameObject.SetActive(true);
+			mut.SetActive(true);
 			AudioListener.pause =	true;
 			AudioListener.volume = 0;
 		}

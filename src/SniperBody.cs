@@ -8,7 +8,7 @@ public class SniperBody : MonoBehaviour {
 	void Start () {
 		can = GameObject.Find("Canvas").transform;
 		// The camera sits on this object's grandparent.
-		cam = this.transform.parent.transform.parent.GetComponent<Camera>();
+		cam = this.transform.parent.parent.GetComponent<Camera>();
 	}
 	
 	public void AimingOn(){

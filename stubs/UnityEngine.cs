@@ -39,7 +39,6 @@ namespace UnityEngine {
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
 		public bool activeSelf = true;
-		public GameObject gameObject => this;
 
 		public GameObject (string name) {
 			this.name = name;
