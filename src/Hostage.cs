@@ -78,7 +78,7 @@ public class Hostage : MonoBehaviour {
 			deadCounter++;
 			this.GetComponent<BoxCollider>().enabled = false;
 			// Disabling runs OnDisable, so later shots no longer make a dead hostage run.
-			this.GetComponent<Hostage>().enabled = false;
+			this.enabled = false;
 			Destroy(this.GetComponent<Rigidbody>());
 		}
 	}
