@@ -11,10 +11,10 @@ public class Hostage : MonoBehaviour {
 	AudioSource aud;
 	AudioClip deadSound;
 	/// <summary>
-	/// i is the index of the waypoint child the hostage runs toward next; deadCounter lets Dead run
-	/// only once.
+	/// waypointIndex is the index of the waypoint child the hostage runs toward next; deadCounter
+	/// lets Dead run only once.
 	/// </summary>
-	int i=0,deadCounter=0;
+	int waypointIndex=0,deadCounter=0;
 	
 	void OnEnable(){
 		UI.Fire += Run;	
@@ -45,9 +45,9 @@ public class Hostage : MonoBehaviour {
 			col.gameObject.SetActive(false);
 			anim.SetBool("Run",false);
 			
-			// i stops at the last index; reaching the last waypoint wins the mission.
-			if(i < waypoints.childCount - 1){
-				i++;
+			// waypointIndex stops at the last index; reaching the last waypoint wins the mission.
+			if(waypointIndex < waypoints.childCount - 1){
+				waypointIndex++;
 			}
 			else if(PlayerPrefs.GetInt("TotallEnemiesFlag") != 1){
 				print("Good Job Mission Complete");
@@ -84,7 +84,7 @@ public class Hostage : MonoBehaviour {
 	}
 	
 	public void Run(){
-		this.transform.LookAt(waypoints.GetChild(i));
+		this.transform.LookAt(waypoints.GetChild(waypointIndex));
 		anim.SetBool("Run",true);
 	}
 	
