@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class JobTests {
+public class GameTests {
 	static string Start (params string[] lines) {
 		PlayerPrefs.DeleteAll();
 		OpenIAB.paid.Clear();
@@ -20,7 +20,7 @@ public class JobTests {
 
 	static Transform Find (string name) { return GameObject.Find(name).transform; }
 
-	// Jobs whose whole effect is printed.
+	// Actions whose whole effect is printed.
 	[Theory]
 	[InlineData("load MainMenu|MainMenu MoreGames|MainMenu PlayStore|MainMenu RateUs", "Studio\nsound click\nopen market://details?id=com.example.snipershooter\nsound click\nopen market://details?id=com.example.snipershooter\n")]
 	[InlineData("load MainMenu|MainMenu UnlockAll", "sound click\nPurchase of thispremium_pack was not made\n")]
@@ -39,7 +39,7 @@ public class JobTests {
 	[Fact]
 	public void Loading () {
 		Assert.Contains("LevelCB = 0\nCBGameOver = 0\nACGameOver = 0\nAdColony = 0\nNew = 0\nMain Menu\nlevel MainMenu", Start("load Loading", "wait 3"));
-		Assert.Equal((-1, ScreenOrientation.AutoRotation), (Screen.sleepTimeout, Screen.orientation));
+		Assert.Equal((SleepTimeout.NeverSleep, ScreenOrientation.AutoRotation), (Screen.sleepTimeout, Screen.orientation));
 	}
 
 	[Fact]
